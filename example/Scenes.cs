@@ -10,6 +10,8 @@ public static partial class Scenes
         Engine.scenes["mapexport"] = MapExport;
         Engine.scenes["logic"] = () => Add<indLogic>(Make("Logic", 0, 0, 0));
         Engine.scenes["navmesh"] = NavMesh;
+        Engine.scenes["SFMenus"] = SFMenus;
+        Engine.scenes["2dMovement"] = Fight;
     }
 
     public static void MapExport()

@@ -83,8 +83,7 @@ public class SFChar : MonoBehaviour {
 
 		//Get the characters selected for P1 and P2, unpack char data.
 		if(player == 0) {
-			// Uses the one-based value saved by the menu as the index, so the database needs an
-			// entry past the five selectable slots.
+			// The menu saves the chosen slot, which is the database index.
 			cd = SFGameManager.instance.cd[PlayerPrefs.GetInt("p1Char")];
 		}
 		else {

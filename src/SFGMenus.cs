@@ -47,10 +47,9 @@ public class SFGMenus : MonoBehaviour {
 		p2.rectTransform.localPosition = new Vector3(-465 + (p2select*220), 73, 3.8f);
 
 		if(Input.GetKeyDown(KeyCode.Return)) {
-			// Stored one-based, so slot 0 is saved as 1; SFChar indexes the database with this
-			// value directly.
-			PlayerPrefs.SetInt("p1Char", p1select+1);
-			PlayerPrefs.SetInt("p2Char", p2select+1);
+			// The slot itself is saved; SFChar indexes the database with it directly.
+			PlayerPrefs.SetInt("p1Char", p1select);
+			PlayerPrefs.SetInt("p2Char", p2select);
 			SceneManager.LoadScene("2dMovement");
 		}
 	}

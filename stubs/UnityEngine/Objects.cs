@@ -48,6 +48,7 @@ namespace UnityEngine
                     }
                 }
             }
+            copy.name = original.name + "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             foreach (MonoBehaviour b in copy.GetComponentsInChildren<MonoBehaviour>())
