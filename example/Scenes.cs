@@ -12,6 +12,7 @@ public static partial class Scenes
         Engine.scenes["navmesh"] = NavMesh;
         Engine.scenes["SFMenus"] = SFMenus;
         Engine.scenes["2dMovement"] = Fight;
+        Engine.scenes["platformer"] = Platformer;
     }
 
     public static void MapExport()
