@@ -58,6 +58,11 @@ public static class Host
             {
                 line += " scale " + o.transform.localScale;
             }
+            Vector3 e = o.transform.eulerAngles;
+            if (e.x != 0 || e.y != 0 || e.z != 0)
+            {
+                line += " turned " + e;
+            }
             foreach (Component c in o.GetComponentsInChildren<Component>())
             {
                 if (c.gameObject != o)
@@ -67,7 +72,8 @@ public static class Host
                 if (c is TextMesh m) line += " \"" + m.text + "\"";
                 if (c is Text t) line += " \"" + t.text + "\" " + t.color;
                 if (c is Image i && i.sprite != null) line += " sprite " + i.sprite.name;
-                if (c is Renderer r) line += (r.enabled ? "" : " hidden") + " " + r.material.color + (r.material.mainTexture != null ? " texture " + r.material.mainTexture.name : "");
+                if (c is Renderer r) line += (r.enabled ? "" : " hidden") + " " + r.material.color + (r.material.mainTexture != null ? " texture " + r.material.mainTexture.name : "")
+                    + (r.material.mainTextureScale.x != 1 || r.material.mainTextureScale.y != 1 ? " tiling " + r.material.mainTextureScale : "");
                 if (c is CanvasGroup g) line += " alpha " + g.alpha;
                 if (c is Camera k) line += " size " + k.orthographicSize.ToString("F2", CultureInfo.InvariantCulture);
                 if (c is AudioSource a && a.played.Count > 0) line += " played " + a.played.Count + " " + a.played[^1].name;

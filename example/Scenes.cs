@@ -13,6 +13,10 @@ public static partial class Scenes
         Engine.scenes["SFMenus"] = SFMenus;
         Engine.scenes["2dMovement"] = Fight;
         Engine.scenes["platformer"] = Platformer;
+        Engine.scenes["kartmenu"] = KartMenu;
+        Engine.scenes["kart"] = KartTrack;
+        Engine.scenes["slope"] = Slope;
+        Engine.scenes["race"] = Race;
     }
 
     public static void MapExport()
