@@ -17,6 +17,7 @@ public static partial class Scenes
         Engine.scenes["kart"] = KartTrack;
         Engine.scenes["slope"] = Slope;
         Engine.scenes["race"] = Race;
+        Engine.scenes["fps"] = Fps;
     }
 
     public static void MapExport()
