@@ -53,10 +53,10 @@ public static class Host
         Console.WriteLine("-- t=" + Time.time.ToString("F2", CultureInfo.InvariantCulture));
         foreach (GameObject o in Engine.objects)
         {
-            string line = "  " + o.name + " " + o.transform.position;
+            string line = "  " + o.name + " " + Show(o.transform.position);
             if (o.transform.localScale.x != 1 || o.transform.localScale.y != 1 || o.transform.localScale.z != 1)
             {
-                line += " scale " + o.transform.localScale;
+                line += " scale " + Show(o.transform.localScale);
             }
             Vector3 e = o.transform.eulerAngles;
             if (e.x != 0 || e.y != 0 || e.z != 0)
@@ -81,6 +81,8 @@ public static class Host
             Console.WriteLine(line);
         }
     }
+
+    static string Show(Vector3 v) { return "(" + v.x.ToString("F2") + ", " + v.y.ToString("F2") + ", " + v.z.ToString("F2") + ")"; }
 
     public static void Main(string[] args)
     {

@@ -18,6 +18,7 @@ public static partial class Scenes
         Engine.scenes["slope"] = Slope;
         Engine.scenes["race"] = Race;
         Engine.scenes["fps"] = Fps;
+        Engine.scenes["workshop"] = Workshop;
     }
 
     public static void MapExport()
