@@ -58,10 +58,9 @@ public static class Host
             {
                 line += " scale " + Show(o.transform.localScale);
             }
-            Vector3 e = o.transform.eulerAngles;
-            if (e.x != 0 || e.y != 0 || e.z != 0)
+            if (Vector3.Distance(o.transform.forward, Vector3.forward) + Vector3.Distance(o.transform.up, Vector3.up) > 1e-3f)
             {
-                line += " turned " + e;
+                line += " turned " + o.transform.eulerAngles;
             }
             foreach (Component c in o.GetComponentsInChildren<Component>())
             {

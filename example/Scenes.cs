@@ -19,6 +19,8 @@ public static partial class Scenes
         Engine.scenes["race"] = Race;
         Engine.scenes["fps"] = Fps;
         Engine.scenes["workshop"] = Workshop;
+        Engine.scenes["rockets"] = Rockets;
+        Engine.scenes["tumble"] = Tumble;
     }
 
     public static void MapExport()
