@@ -70,6 +70,15 @@ public class FightTests
         Assert.Equal(0.9f, Host.Find("P2Health").transform.localScale.x, 3);
         Host.Step("1 C");
         Assert.Equal(1, Count("Fireball(Clone)"));
+
+        Host.Find("P2").GetComponent<SFChar>().cd.attack1 = "Kick";
+        Host.Step("1 Comma");
+        Host.Step("1 Period");
+        Assert.Equal("Error: Trying to Invoke method: SFChar.Kick couldn't be called.", Engine.log.Single());
+        Assert.Equal(0, Count("SwordSlash(Clone)"));
+        Host.Step("40");
+        Host.Step("1 Period");
+        Assert.Equal(1, Count("SwordSlash(Clone)"));
     }
 
     [Fact]

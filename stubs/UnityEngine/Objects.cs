@@ -27,7 +27,13 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return o != null; }
 
         // Takes effect at the end of the frame.
-        public static void Destroy(Object o) { Engine.doomed.Add(o); }
+        public static void Destroy(Object o)
+        {
+            if ((object)o != null)
+            {
+                Engine.doomed.Add(o);
+            }
+        }
 
         // Copies the object with its components and children into the scene.
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
