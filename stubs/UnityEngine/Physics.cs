@@ -363,10 +363,19 @@ namespace UnityEngine
     {
         static HashSet<(Component, Component)> touching = new HashSet<(Component, Component)>(), contacts = new HashSet<(Component, Component)>();
 
+        // false makes the pair touch again.
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore)
         {
-            Physics.ignored.Add((a, b));
-            Physics.ignored.Add((b, a));
+            if (ignore)
+            {
+                Physics.ignored.Add((a, b));
+                Physics.ignored.Add((b, a));
+            }
+            else
+            {
+                Physics.ignored.Remove((a, b));
+                Physics.ignored.Remove((b, a));
+            }
         }
 
         // The space between two boxes along x and y; negative where they overlap.
