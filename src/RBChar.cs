@@ -84,6 +84,13 @@ public class RBChar : MonoBehaviour {
 			testBlock.GetComponent<Rigidbody> ().AddForce (Vector3.back * 30000);
 		}
 			
+		// The press is read on its own frame; the force acts on the next physics step.
+		if (Input.GetKeyDown(KeyCode.Space) && grounded) {
+			if (rb.velocity.y < 50f) {
+				rb.AddForce (transform.up * 400f);
+			}
+		}
+
 		if (Input.GetKey(KeyCode.Space) && rollMode) {
 			rollMode = false;
 		}
@@ -122,14 +129,6 @@ public class RBChar : MonoBehaviour {
 			offGroundTime += Time.deltaTime;
 		else
 			offGroundTime = 0f;
-
-		// GetKeyDown inside FixedUpdate can miss presses or see them twice, depending on how steps
-		// line up with frames.
-		if (Input.GetKeyDown(KeyCode.Space) && grounded) {
-			if (rb.velocity.y < 50f) {
-				rb.AddForce (transform.up * 400f);
-			}
-		}
 
 		if (wingHelm && Input.GetKey (KeyCode.Space)) {
 			rb.velocity = new Vector3 (rb.velocity.x, 0, rb.velocity.z);

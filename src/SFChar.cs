@@ -85,9 +85,11 @@ public class SFChar : MonoBehaviour {
 		if(player == 0) {
 			// The menu saves the chosen slot, which is the database index.
 			cd = SFGameManager.instance.cd[PlayerPrefs.GetInt("p1Char")];
+			SFGameManager.instance.p1name.text = cd.characterName;
 		}
 		else {
 			cd = SFGameManager.instance.cd[PlayerPrefs.GetInt("p2Char")];
+			SFGameManager.instance.p2name.text = cd.characterName;
 			// P2 starts facing left, which sets both sprite flip and projectile direction.
 			lastInput = -1;
 		}

@@ -28,6 +28,8 @@ public class FightTests
         Assert.Equal("TankIcon", Host.Find("P1Icon").GetComponent<Image>().sprite.name);
         Assert.Equal("Ember", Host.Find("P2").GetComponent<SFChar>().cd.characterName);
         Assert.Equal(new Vector3(0.8f, 1.6f, 1), Host.Find("P2Graphics").transform.localScale);
+        Assert.Equal("Tank", Host.Find("P1Name").GetComponent<Text>().text);
+        Assert.Equal("Ember", Host.Find("P2Name").GetComponent<Text>().text);
     }
 
     [Fact]

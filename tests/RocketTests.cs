@@ -84,6 +84,34 @@ public class RocketTests
         Assert.Equal(1, T("Player").position.y, 2);
     }
 
+    // Steps standing, presses Space once at frame time dt, and returns the highest point reached.
+    static float JumpPeak(int standing, string dt)
+    {
+        Host.Start("tumble");
+        Host.Step(standing.ToString());
+        Host.Step("1 " + dt);
+        Host.Step("1 Space");
+        float peak = 0;
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Step("1");
+            peak = System.Math.Max(peak, T("Player").position.y);
+        }
+        return peak;
+    }
+
+    [Fact]
+    public void OneSpacePressJumpsTheSameWhicheverFrameItFallsOn()
+    {
+        float peak = JumpPeak(5, "dt=0.016666668");
+        Assert.True(peak > 4);
+        for (int standing = 6; standing <= 12; standing++)
+        {
+            Assert.Equal(peak, JumpPeak(standing, "dt=0.016666668"), 1);
+        }
+        Assert.True(JumpPeak(5, "dt=0.05") < peak + 0.1f);
+    }
+
     [Fact]
     public void TestBlockHitSetsOffATumbleThatRightsItselfInTheAir()
     {
