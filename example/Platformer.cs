@@ -22,7 +22,7 @@ public static partial class Scenes
             Add<BoxCollider2D>(Make("Coin" + i, -2 + 2 * i, 0, 0, 0.5f, 0.5f, 1, "Coin")).isTrigger = true;
         }
         Add<BoxCollider2D>(Make("Booster", -8, 1.3f, 0, layer: 11)).isTrigger = true;
-        GameObject enemy = Make("Enemy", 0, 3, 0);
+        GameObject enemy = Make("Enemy", 0, 3, 0, 1, 2.6f, 1);
         Add<Rigidbody2D>(enemy);
         Add<BoxCollider2D>(enemy);
         Add<BrarevelEnemy>(enemy, e => { e.direction = 1; e.mask = 1 << Ground; });

@@ -32,6 +32,10 @@ public class BrarevelEnemy : MonoBehaviour {
             yMov -= 30 * Time.deltaTime;
             yMov = Mathf.Clamp(yMov, -25, 0);
         }
+        else
+        {
+            yMov = 0;
+        }
     }
 
     public void EnemDeath()

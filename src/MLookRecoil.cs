@@ -42,12 +42,11 @@ public class MLookRecoil : MonoBehaviour
 		else
 		{
 			rotationY += Input.GetAxis("Mouse Y") * sensitivityY;
-            // Recoil applies only in MouseY mode and is added every frame, not once per shot, so
-            // holding fire keeps raising the view until the 90 clamp.
-            rotationY += recoil;
 			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 			
-			transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0);
+            // Recoil applies only in MouseY mode. It kicks the view above the aim, not the aim
+            // itself, so the view settles back on the aim as recoil fades.
+			transform.localEulerAngles = new Vector3(-Mathf.Clamp (rotationY + recoil, minimumY, maximumY), transform.localEulerAngles.y, 0);
 		}
         // canFire limits restarts to one per 0.01 seconds, which in practice means about once per
         // frame.

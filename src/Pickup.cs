@@ -80,10 +80,9 @@ public class Pickup : MonoBehaviour
 		// Attach weapon
 		if (Input.GetKeyDown(KeyCode.Alpha4)) // Detects 4 key press.
 		{
-			// Whatever OverlapSphere returns replaces the buffer. More than 20 bench colliders
-			// would overflow workBenchObjs in the copy loop below.
+			// Whatever OverlapSphere returns replaces the buffer, and workBenchObjs is sized to it.
 			wbCols = Physics.OverlapSphere(workBench.transform.position,2.5f,dropen); // Sends out an invisible sphere and records all the colliders in its range.
-			workBenchObjs = new GameObject[20]; // Clear objects from any previous scan
+			workBenchObjs = new GameObject[wbCols.Length]; // Clear objects from any previous scan
 			// Each collider becomes one entry, so a part with several colliders on the dropen
 			// layer is counted once per collider in FinishWep.
 			for (int a = 0; a < wbCols.Length; a++) // Sorts through all the objects and puts them in an array.
@@ -99,7 +98,10 @@ public class Pickup : MonoBehaviour
 		
 		// Reload current firing assembly
 		if (Input.GetKeyDown(KeyCode.R) && weaponReady)
+		{
 			currentAmmo = wepCapacity;
+			ammoDisplay.GetComponent<TextMesh>().text = currentAmmo.ToString() + "/" + wepCapacity.ToString();
+		}
 
 		// Grab and carry objects
 		if (mode == 0) // If detect mode is set to grab
@@ -169,7 +171,8 @@ public class Pickup : MonoBehaviour
 				{
 					if (Physics.Raycast(mainCam.transform.position, mainCam.transform.forward, out hit, 2.5f)) // Make invisible ray go forward
 					{
-						if (hit.transform.gameObject.layer == 10) // Only detect objects on layer 10 (see unity user manual Edit>Project Settings>Tags & Layers)
+						// The base itself, or a group that holds it, can't be attached to the base.
+						if (hit.transform.gameObject.layer == 10 && !attach1.transform.IsChildOf(hit.transform)) // Only detect objects on layer 10 (see unity user manual Edit>Project Settings>Tags & Layers)
 						{
 							attach2 = hit.transform.gameObject; // Set tentative attachment object
 							// The distance is measured between the two pivots, not between the
@@ -239,10 +242,10 @@ public class Pickup : MonoBehaviour
 		{
 			pickup = pickup.transform.parent.gameObject; // Set item object to most central object
 		}
-		// When the root has no Rigidbody, pickupRb keeps its earlier value and the gravity lines
-		// below act on that body instead.
-		if (pickup.GetComponent<Rigidbody>()) // If object has a rigid body...
-			pickupRb = pickup.GetComponent<Rigidbody>(); // Obtain reference
+		// A part detached from a group has lost its Rigidbody, so it gets a new one.
+		if (!pickup.GetComponent<Rigidbody>()) // If object has no rigid body...
+			pickup.AddComponent<Rigidbody>();
+		pickupRb = pickup.GetComponent<Rigidbody>(); // Obtain reference
 		// The colliders are disabled so the held item does not push against the player or the
 		// world while it is parented to the camera.
 		pickup.GetComponent<Collider>().enabled = false; // Disable main collider
@@ -268,11 +271,11 @@ public class Pickup : MonoBehaviour
 	/// </summary>
 	void FinishWep() // This function sums up the stats of the work bench objects and checks whether they make a weapon
 	{
-		activeBarrel = new GameObject[20]; // Reset active barrel array
-		activeEject = new Transform[20]; // Reset gun eject array
-		activeMag = new GameObject[20]; // Reset active mag array
-		activeScope = new GameObject[20]; // Reset active scope array
-		activeReceiver = new GameObject[20]; // Reset active reciever array
+		activeBarrel = new GameObject[workBenchObjs.Length]; // Reset active barrel array
+		activeEject = new Transform[workBenchObjs.Length]; // Reset gun eject array
+		activeMag = new GameObject[workBenchObjs.Length]; // Reset active mag array
+		activeScope = new GameObject[workBenchObjs.Length]; // Reset active scope array
+		activeReceiver = new GameObject[workBenchObjs.Length]; // Reset active reciever array
 		magParts = 0; // Reset mag count
 		barrelParts = 0; // Reset barrel count
 		receiverParts = 0; // Reset receiver count

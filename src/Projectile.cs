@@ -34,8 +34,7 @@ public class Projectile : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Nothing guards this, so the 8-second timer still calls it after an impact detonation if the
-	/// object still exists.
+	/// Runs once: the impact ray and the 8-second timer both check the detonated flag first.
 	/// </summary>
 	void explode() {
 		StartCoroutine (explosion(0.1f));
@@ -61,6 +60,9 @@ public class Projectile : MonoBehaviour {
 
 	IEnumerator autoDestroy(float time) {
 		yield return new WaitForSeconds (time);
-		explode ();
+		if (!detonated) {
+			detonated = true;
+			explode ();
+		}
 	}
 }

@@ -56,14 +56,14 @@ public class RBChar : MonoBehaviour {
 		xRot += Input.GetAxis ("Mouse X") * 10f;
 		yRot += Input.GetAxis ("Mouse Y") * 10f;
 		yRot = Mathf.Clamp (yRot, -90f, 90f);
-		// The body turns from mouse X here, and again below while grounded or frozen, so yaw can
-		// be applied twice in one frame.
+		// The body turns from mouse X here, once a frame; the branch below only keeps the recovery
+		// blend from running while grounded or frozen.
 		transform.Rotate (new Vector3 (0, Input.GetAxis ("Mouse X") * 10f, 0));
 		mainCamera.transform.localEulerAngles = new Vector3 (-(yRot), 0, 0);
 
 		if ((grounded || rb.freezeRotation)){
 			transform.eulerAngles = new Vector3 (gameObject.transform.eulerAngles.x, 
-												 gameObject.transform.eulerAngles.y + (Input.GetAxis ("Mouse X") * 10f), 
+												 gameObject.transform.eulerAngles.y, 
 												 gameObject.transform.eulerAngles.z);
 		} else if (rb.angularVelocity.magnitude <0.001f && !rollMode) {
 			tumbleTime += Time.deltaTime;
@@ -151,13 +151,13 @@ public class RBChar : MonoBehaviour {
 	void OnTriggerEnter (Collider other) {
 		if (other.tag == "WingHelmet") {
 			wingHelm = true;
+			StopAllCoroutines ();
 			StartCoroutine (wingCountdown ());
 		}
 	}
 
 	IEnumerator wingCountdown() {
-		// Each helmet starts its own timer, so an early timer can end the effect from a later
-		// pickup.
+		// Each helmet stops the timer before it, so the effect lasts 15 s from the latest pickup.
 		yield return new WaitForSeconds (15f);
 		wingHelm = false;
 	}

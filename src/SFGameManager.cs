@@ -90,6 +90,8 @@ public class SFGameManager : MonoBehaviour {
 		SFChar.p1Instance.Stop();
 		SFChar.p2Instance.allowmove = false;
 		SFChar.p2Instance.Stop();
+		// The clock and the countdown stop, so TimeUp can't follow the knockout.
+		StopAllCoroutines();
 		StartCoroutine(Return());
 	}
 

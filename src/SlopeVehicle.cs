@@ -13,7 +13,7 @@ public class SlopeVehicle : MonoBehaviour {
 	bool noDir;
 	float offGroundTime;
 
-	Quaternion grndTilt;
+	Quaternion grndTilt = Quaternion.identity;
 
 	Vector3 curNormal;
 	Vector3 finalMove;

@@ -72,7 +72,7 @@ public class PlatformerTests
     {
         Host.Start("platformer");
         Host.Step("60");
-        Assert.Equal(0, At("Enemy").y, 3);
+        Assert.Equal(0.8f, At("Enemy").y, 3);
         float x = At("Enemy").x;
         Host.Step("6");
         Assert.Equal(0.5f, At("Enemy").x - x, 1);
@@ -84,9 +84,22 @@ public class PlatformerTests
             Host.Step("1");
             turns += (At("Enemy").x - x) * (x - before) < 0 ? 1 : 0;
             Assert.InRange(At("Enemy").x, -8.3f, 8.3f);
-            Assert.Equal(0, At("Enemy").y, 3);
+            Assert.Equal(0.8f, At("Enemy").y, 3);
         }
         Assert.Equal(2, turns);
+    }
+
+    [Fact]
+    public void EnemyPutBackUpAfterLandingFallsFromRestAgain()
+    {
+        Host.Start("platformer");
+        Host.Step("10");
+        float firstDrop = 3 - At("Enemy").y;
+        Host.Step("50");
+        Assert.Equal(0.8f, At("Enemy").y, 3);
+        Host.Find("Enemy").transform.position = new Vector3(At("Enemy").x, 3, 0);
+        Host.Step("10");
+        Assert.Equal(firstDrop, 3 - At("Enemy").y, 1);
     }
 
     [Fact]

@@ -52,19 +52,21 @@ public class RocketTests
     }
 
     [Fact]
-    public void HoldingFireKicksTheViewUpUntilTheClampThenTheKickFades()
+    public void HoldingFireKicksTheViewUpOnceThenTheKickFades()
     {
         Host.Start("rockets");
         Host.Step("1 MouseX=2");
         Assert.Equal(30, T("Player").eulerAngles.y, 2);
         Host.Step("30 Mouse0");
         Assert.Equal(1, Engine.objects.Count(o => o.name == "RocketShell(Clone)"));
-        Assert.Equal(270, T("LauncherCamera").localEulerAngles.x, 2);
-        Host.Step("60");
+        Assert.Equal(355, T("LauncherCamera").localEulerAngles.x, 2);
+        Host.Step("10");
+        Assert.InRange(T("LauncherCamera").localEulerAngles.x, 355.5f, 359.9f);
+        Host.Step("50");
         Host.Step("1 MouseY=-2");
-        Assert.Equal(300, T("LauncherCamera").localEulerAngles.x, 1);
+        Assert.Equal(30, T("LauncherCamera").localEulerAngles.x, 1);
         Host.Step("1");
-        Assert.Equal(300, T("LauncherCamera").localEulerAngles.x, 1);
+        Assert.Equal(30, T("LauncherCamera").localEulerAngles.x, 1);
     }
 
     [Fact]
@@ -75,7 +77,7 @@ public class RocketTests
         Host.Step("30 W");
         Assert.True(T("Player").position.z > 253);
         Host.Step("1 MouseX=3");
-        Assert.Equal(60, T("Player").eulerAngles.y, 1);
+        Assert.Equal(30, T("Player").eulerAngles.y, 1);
         Host.Step("1");
         Host.Step("1 Space");
         Host.Step("30");

@@ -43,7 +43,7 @@ public class WorkshopTests
     }
 
     [Fact]
-    public void AttachRefusesANonBaseThenJoinsAPartNearTheBase()
+    public void AttachRefusesANonBaseOrTheBaseItselfThenJoinsAPartNearTheBase()
     {
         Host.Start("workshop");
         Press("1 Alpha2");
@@ -52,6 +52,10 @@ public class WorkshopTests
         Assert.Equal("Error: the item you selected is not a base", Item());
         Press("1 MouseX=1", "1 Mouse0");
         Assert.Equal("Choose item to attach", Item());
+        Press("1 Mouse0");
+        Assert.Equal("Choose item to attach", Item());
+        Assert.Null(T("Frame").parent);
+        Assert.NotNull(Host.Find("Frame").GetComponent<Rigidbody>());
         Press("1 MouseX=-4", "1 Mouse0");
         Assert.Equal("Items too far to attach", Item());
         Press("1 MouseX=3", "1 Mouse0");

@@ -279,6 +279,9 @@ namespace UnityEngine
             }
         }
 
+        // True for the transform itself too.
+        public bool IsChildOf(Transform p) { return this == p || (up_ != null && up_.IsChildOf(p)); }
+
         public void DetachChildren()
         {
             foreach (Transform c in children.ToArray())
