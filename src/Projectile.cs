@@ -52,7 +52,7 @@ public class Projectile : MonoBehaviour {
 	}
 
 	IEnumerator explosion(float time) {
-		GameObject eObj = (GameObject)Instantiate (explosionObj, gameObject.transform.position, Quaternion.identity);
+		GameObject eObj = Instantiate (explosionObj, gameObject.transform.position, Quaternion.identity);
 		yield return new WaitForSeconds (time);
 		Destroy (eObj);
 		Destroy (gameObject);

@@ -278,7 +278,7 @@ public class SFChar : MonoBehaviour {
 	//Ignore collisions with players and projectiles,
 	//Set projectiles speed towards the direction the character is facing.
 	public void DebugFireball() {
-		var projectile = (GameObject) Instantiate(spawns[0], transform.position, Quaternion.identity);
+		var projectile = Instantiate(spawns[0], transform.position, Quaternion.identity);
 		// The shooter's own collider ignores the projectile so it cannot hit whoever fired it.
 		Physics2D.IgnoreCollision(projectile.GetComponent<Collider2D>(), gameObject.GetComponent<Collider2D>(), true);
 		// Speed sign follows the facing: 5 right, -5 left.
@@ -290,25 +290,25 @@ public class SFChar : MonoBehaviour {
 	}
 
 	public void Sword() {
-		var projectile = (GameObject) Instantiate(spawns[1], transform.position, Quaternion.identity);
+		var projectile = Instantiate(spawns[1], transform.position, Quaternion.identity);
 		Physics2D.IgnoreCollision(projectile.GetComponent<Collider2D>(), gameObject.GetComponent<Collider2D>(), true);
 		projectile.GetComponent<LinearProjectile>().speed = 15*lastInput;
 	}
 
 	public void Arrow() {
-		var projectile = (GameObject) Instantiate(spawns[2], transform.position, Quaternion.identity);
+		var projectile = Instantiate(spawns[2], transform.position, Quaternion.identity);
 		Physics2D.IgnoreCollision(projectile.GetComponent<Collider2D>(), gameObject.GetComponent<Collider2D>(), true);
 		projectile.GetComponent<LinearProjectile>().speed = 15*lastInput;
 	}
 
 	public void TracerShot() {
-		var projectile = (GameObject) Instantiate(spawns[3], transform.position, Quaternion.identity);
+		var projectile = Instantiate(spawns[3], transform.position, Quaternion.identity);
 		Physics2D.IgnoreCollision(projectile.GetComponent<Collider2D>(), gameObject.GetComponent<Collider2D>(), true);
 		projectile.GetComponent<LinearProjectile>().speed = 20*lastInput;
 	}
 
 	public void Bullet() {
-		var projectile = (GameObject) Instantiate(spawns[5], transform.position, Quaternion.identity);
+		var projectile = Instantiate(spawns[5], transform.position, Quaternion.identity);
 		Physics2D.IgnoreCollision(projectile.GetComponent<Collider2D>(), gameObject.GetComponent<Collider2D>(), true);
 		projectile.GetComponent<LinearProjectile>().speed = 25*lastInput;
 	}
