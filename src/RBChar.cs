@@ -56,15 +56,12 @@ public class RBChar : MonoBehaviour {
 		xRot += Input.GetAxis ("Mouse X") * 10f;
 		yRot += Input.GetAxis ("Mouse Y") * 10f;
 		yRot = Mathf.Clamp (yRot, -90f, 90f);
-		// The body turns from mouse X here, once a frame; the branch below only keeps the recovery
-		// blend from running while grounded or frozen.
+		// The body turns from mouse X here, once a frame.
 		transform.Rotate (new Vector3 (0, Input.GetAxis ("Mouse X") * 10f, 0));
 		mainCamera.transform.localEulerAngles = new Vector3 (-(yRot), 0, 0);
 
 		if ((grounded || rb.freezeRotation)){
-			transform.eulerAngles = new Vector3 (gameObject.transform.eulerAngles.x, 
-												 gameObject.transform.eulerAngles.y, 
-												 gameObject.transform.eulerAngles.z);
+			// Grounded or frozen: no recovery blend.
 		} else if (rb.angularVelocity.magnitude <0.001f && !rollMode) {
 			tumbleTime += Time.deltaTime;
 			if (tumbleTime >= 1f) {
