@@ -9,7 +9,7 @@ public class CharRB : MonoBehaviour
     /// upM and explosion push expForce. P swaps to a free rigidbody and back.
     /// </summary>
     public static CharRB instance;
-    private CharacterController rb;
+    private CharacterController controller;
     private GameObject mainCamera;
     private float bobCalculation;
     private Vector2 inputVect;
@@ -39,7 +39,7 @@ public class CharRB : MonoBehaviour
         }
         // Parks the explosion marker out of view, 100 units below the origin.
         testBall.transform.position = Vector3.down * 100;
-        rb = gameObject.GetComponent<CharacterController>();
+        controller = gameObject.GetComponent<CharacterController>();
 
         mainCamera = GameObject.FindWithTag("MainCamera");
         if (!Application.isEditor)
@@ -89,7 +89,7 @@ public class CharRB : MonoBehaviour
         {
             return;
         }
-        if (rb.isGrounded)
+        if (controller.isGrounded)
         {
             // A small constant downward speed keeps the controller touching the ground, so
             // isGrounded stays true between frames.
@@ -104,7 +104,7 @@ public class CharRB : MonoBehaviour
             upM = Mathf.Clamp(upM, -50, 50);
             finalSpeed = 1.2f;
         }
-        if (Input.GetKeyDown(KeyCode.Space) && rb.isGrounded && !dialogue)
+        if (Input.GetKeyDown(KeyCode.Space) && controller.isGrounded && !dialogue)
         {
             upM = 12f;
         }
@@ -115,19 +115,19 @@ public class CharRB : MonoBehaviour
             DialogueHandler.instance.ReceiveChain(hit.collider.GetComponent<DialogueContainer>().dl);
         }
         // Momentum is at most 1, so baseSpeed is the top walking speed.
-        rb.Move((finalInputMove * baseSpeed + new Vector3(0f, upM, 0f) + expForce) * Time.deltaTime);
+        controller.Move((finalInputMove * baseSpeed + new Vector3(0f, upM, 0f) + expForce) * Time.deltaTime);
     }
 
     private void FixedUpdate()
     {
         // Friction applies per physics step and only on the ground, so momentum carries through
         // jumps.
-        if (inputVect.magnitude == 0 && rb.isGrounded)
+        if (inputVect.magnitude == 0 && controller.isGrounded)
         {
             finalInputMove *= 0.85f;
         }
         // The explosion push also decays only on the ground.
-        if (expForce.magnitude > 0.001f && rb.isGrounded)
+        if (expForce.magnitude > 0.001f && controller.isGrounded)
         {
             expForce *= 0.9f;
         }
@@ -196,7 +196,7 @@ public class CharRB : MonoBehaviour
         gameObject.GetComponent<Rigidbody>().velocity = (finalInputMove + new Vector3(0, upM / 10, 0)) * 10;
         finalInputMove = Vector3.zero;
         // The controller is disabled so it does not move or collide alongside the rigidbody.
-        rb.enabled = false;
+        controller.enabled = false;
         controlLock = true;
     }
 
@@ -209,7 +209,7 @@ public class CharRB : MonoBehaviour
         Destroy(physObj);
         // Clears any tumble from the physics phase. This also resets yaw to zero.
         gameObject.transform.eulerAngles = Vector3.zero;
-        rb.enabled = true;
+        controller.enabled = true;
         controlLock = false;
     }
 
