@@ -6,7 +6,7 @@ public class SlopeVehicle : MonoBehaviour {
 
 	Rigidbody rb;
 
-	float accel;
+	float speed;
 	float upM;
 	float rot;
 	bool grounded;
@@ -43,11 +43,11 @@ public class SlopeVehicle : MonoBehaviour {
 
 			if (Input.GetKey (KeyCode.W)) {
 				noDir = false;
-				accel += cd.acceleration * Time.deltaTime;
+				speed += cd.acceleration * Time.deltaTime;
 			} 
 			else if (Input.GetKey (KeyCode.S)) {
 				noDir = false;
-				accel -= cd.brakePower * Time.deltaTime;
+				speed -= cd.brakePower * Time.deltaTime;
 			} 
 			else {
 				noDir = true;
@@ -79,12 +79,12 @@ public class SlopeVehicle : MonoBehaviour {
 		rot += steerDirection;
 		upM = Mathf.Clamp(upM, -50, 50);
 		// Reverse is capped at three quarters of top speed.
-		accel = Mathf.Clamp (accel, -cd.topSpeed*0.75f, cd.topSpeed);
+		speed = Mathf.Clamp (speed, -cd.topSpeed*0.75f, cd.topSpeed);
 	}
 	void FixedUpdate() {
 		if(offGroundTime < 0.2f && noDir) {
 			// Without throttle or brake, speed decays by 15% each physics step.
-			accel = accel * 0.85f;
+			speed = speed * 0.85f;
 		}
 
 
@@ -93,13 +93,13 @@ public class SlopeVehicle : MonoBehaviour {
 			steerDirection = steerDirection * 0.85f;
 		}
 
-		finalMove.z = accel;
+		finalMove.z = speed;
 
 		rb.MovePosition(transform.position + (transform.TransformDirection(finalMove)+vertMove())*Time.deltaTime);
 	}
 
 	float speedPercent() {
-		return accel / cd.topSpeed;
+		return speed / cd.topSpeed;
 	}
 
 	Vector3 vertMove() {
