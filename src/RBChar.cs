@@ -16,7 +16,7 @@ public class RBChar : MonoBehaviour {
 	private float yRot;
 	private float upM;
 	private Vector2 inputVect, lastInput;
-	private Vector3 freezePos;
+	private Vector3 freezeAngles;
 	private float tumbleTime;
 	public LayerMask mask;
 	public GameObject testBlock;
@@ -70,7 +70,7 @@ public class RBChar : MonoBehaviour {
 			// Over one second tumbleTime blends the rotation from the stored tumble angles back to
 			// upright facing xRot. The lift raises the body by 8 units per second during that
 			// time.
-			transform.eulerAngles = Vector3.Lerp (freezePos, new Vector3 (0, xRot, 0), tumbleTime);
+			transform.eulerAngles = Vector3.Lerp (freezeAngles, new Vector3 (0, xRot, 0), tumbleTime);
 			transform.position += new Vector3 (0, 8f, 0) * Time.deltaTime;
 		}
 
@@ -111,7 +111,7 @@ public class RBChar : MonoBehaviour {
 		// recovery blend in Update.
 		if (!rb.freezeRotation && offGroundTime > 5f && !rollMode) { // And freeze
 			if (rb.angularVelocity.magnitude > 0.001f) {
-				freezePos = transform.eulerAngles;
+				freezeAngles = transform.eulerAngles;
 				rb.angularVelocity = Vector3.zero;
 			}
 		}
