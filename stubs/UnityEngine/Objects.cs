@@ -228,7 +228,7 @@ namespace UnityEngine
     {
         Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
-        Transform up_;
+        Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
 
@@ -237,16 +237,16 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
         public Quaternion rotation
         {
-            get { return up_ == null ? localRot : up_.rotation * localRot; }
-            set { localRot = up_ == null ? value : Quaternion.Inverse(up_.rotation) * value; }
+            get { return parentTransform == null ? localRot : parentTransform.rotation * localRot; }
+            set { localRot = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 position
         {
-            get { return up_ == null ? localPos : up_.TransformPoint(localPos); }
-            set { localPos = up_ == null ? value : up_.InverseTransformPoint(value); }
+            get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
+            set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
         }
-        public Vector3 lossyScale { get { return up_ == null ? localScale : Vector3.Scale(up_.lossyScale, localScale); } }
+        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -254,7 +254,7 @@ namespace UnityEngine
         // Setting the parent keeps the world pose.
         public Transform parent
         {
-            get { return up_; }
+            get { return parentTransform; }
             set
             {
                 Vector3 p = position, s = lossyScale;
@@ -268,11 +268,11 @@ namespace UnityEngine
 
         internal void Reparent(Transform p)
         {
-            if (up_ != null)
+            if (parentTransform != null)
             {
-                up_.children.Remove(this);
+                parentTransform.children.Remove(this);
             }
-            up_ = p;
+            parentTransform = p;
             if (p != null)
             {
                 p.children.Add(this);
@@ -280,7 +280,7 @@ namespace UnityEngine
         }
 
         // True for the transform itself too.
-        public bool IsChildOf(Transform p) { return this == p || (up_ != null && up_.IsChildOf(p)); }
+        public bool IsChildOf(Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf(p)); }
 
         public void DetachChildren()
         {
@@ -295,12 +295,12 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 local = localPos + localRot * Vector3.Scale(localScale, p);
-            return up_ == null ? local : up_.TransformPoint(local);
+            return parentTransform == null ? local : parentTransform.TransformPoint(local);
         }
         public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
-            Vector3 l = Quaternion.Inverse(localRot) * ((up_ == null ? p : up_.InverseTransformPoint(p)) - localPos);
+            Vector3 l = Quaternion.Inverse(localRot) * ((parentTransform == null ? p : parentTransform.InverseTransformPoint(p)) - localPos);
             return new Vector3(l.x / localScale.x, l.y / localScale.y, l.z / localScale.z);
         }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
